@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks objects whose transforms are cloned onto another character's matching bone.
+/// </summary>
+public class ArmorUpdateRegister : MonoBehaviour
+{
+    public ArmorUpdateRegister()
+    {
+    }
+
+    private void Start()
+    {
+    }
+}
