@@ -102,13 +102,13 @@ public class DailyRewardController : MonoBehaviour
     static void applyReward (int health, int damage, int shield, int freeze, int coin)
     {
         if (health > 0)
-            ItemPref.addHealthItem(health);
+            GamePref.addHealth(health);
         if (damage > 0)
-            ItemPref.addSuperDamageItem(damage);
+            GamePref.addSA(damage);
         if (shield > 0)
-            ItemPref.addShieldItem(shield);
+            GamePref.addShield(shield);
         if (freeze > 0)
-            ItemPref.addFreezeItem(freeze);
+            GamePref.addFreeze(freeze);
         if(coin > 0)
             GamePref.addCoin(coin);
 

@@ -44,7 +44,7 @@ public class GamePlayGuideController : MonoBehaviour
 
             // The aiming step needs the first weapon, left hand and the playing scene, so it
             // forces those settings and loads the scene if needed.
-            if (WeaponPref.getCurrentActiveWeapon().id != 0 || !gameObject.scene.name.Equals("PlayingScene", StringComparison.OrdinalIgnoreCase))
+            if (WeaponPref.getCurrentActiveWeapon().ID != 0 || !gameObject.scene.name.Equals("PlayingScene", StringComparison.OrdinalIgnoreCase))
             {
                 WeaponPref.weapons[0].setActive();
                 GamePref.setLeftHand(true);

@@ -22,13 +22,13 @@ public class ItemNumberCountController : MonoBehaviour {
 
 		// The type string is matched ignoring case. An unknown type shows 0 and the price.
 		if (type.Equals ("health", System.StringComparison.OrdinalIgnoreCase)) {
-			count = ItemPref.getHealthItem ();
+			count = GamePref.getHealth ();
 		} else if (type.Equals ("superdamage", System.StringComparison.OrdinalIgnoreCase)) {
-			count = ItemPref.getSuperDamageItem ();
+			count = GamePref.getSA ();
 		} else if (type.Equals ("shield", System.StringComparison.OrdinalIgnoreCase)) {
-			count = ItemPref.getShieldItem ();
+			count = GamePref.getShield ();
 		} else if (type.Equals ("freeze", System.StringComparison.OrdinalIgnoreCase)) {
-			count = ItemPref.getFreezeItem ();
+			count = GamePref.getFreeze ();
 		}
 
 		textCount.text = count.ToString ();

@@ -11,26 +11,26 @@ public class SalePopupWeaponItemController : MonoBehaviour
     }
 
     /// <summary>
-    /// Fills the card from WeaponPref.listweapon; WeaponID must be a valid index there and the
+    /// Fills the card from WeaponPref.weapons; WeaponID must be a valid index there and the
     /// child paths must exist.
     /// </summary>
     public void UpdateView()
     {
-        WeaponPref.WeaponProperty w1Prop = WeaponPref.listweapon[WeaponID];
-        transform.Find("Name").GetComponentInChildren<Text>().text = w1Prop.nameWeapon;
+        WeaponPref.WeaponProperty w1Prop = WeaponPref.weapons[WeaponID];
+        transform.Find("Name").GetComponentInChildren<Text>().text = w1Prop.name;
 
-        string imageAssetPath = "img_" + w1Prop.weaponSprite;
-        // The sprite is looked up by "img_" plus the weapon sprite name under a Resources folder.
+        string imageAssetPath = "img_" + w1Prop.id;
+        // The sprite is looked up by "img_" plus the weapon's string id under a Resources folder.
         Sprite wImageAsset = Resources.Load(imageAssetPath, typeof(Sprite)) as Sprite;
         transform.Find("Image").GetComponent<Image>().sprite = wImageAsset;
 
         Transform infoWin1 = transform.Find("Info");
 
-        // The damage bar uses percent as an Image fill amount, which Unity clamps to the 0 to 1
+        // The damage bar uses damage as an Image fill amount, which Unity clamps to the 0 to 1
         // range.
-        infoWin1.Find("Damage/Value/Image").GetComponent<Image>().fillAmount = w1Prop.percent;
-        infoWin1.Find("Delay/Value").GetComponentInChildren<Text>().text = w1Prop.delayWeapon;
-        infoWin1.Find("Power/Value").GetComponentInChildren<Text>().text = w1Prop.powerWeapon;
+        infoWin1.Find("Damage/Value/Image").GetComponent<Image>().fillAmount = w1Prop.damage;
+        infoWin1.Find("Delay/Value").GetComponentInChildren<Text>().text = w1Prop.delayTime;
+        infoWin1.Find("Power/Value").GetComponentInChildren<Text>().text = w1Prop.powerInfo;
     }
 
 }

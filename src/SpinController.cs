@@ -83,19 +83,19 @@ public class SpinController : MonoBehaviour {
     {
         if (healthItem > 0)
         {
-            ItemPref.addHealthItem(healthItem);
+            GamePref.addHealth(healthItem);
         }
         if (superDamageItem > 0)
         {
-            ItemPref.addSuperDamageItem(superDamageItem);
+            GamePref.addSA(superDamageItem);
         }
         if (shieldItem > 0)
         {
-            ItemPref.addShieldItem(shieldItem);
+            GamePref.addShield(shieldItem);
         }
         if (freezeItem > 0)
         {
-            ItemPref.addFreezeItem(freezeItem);
+            GamePref.addFreeze(freezeItem);
         }
         if (coinItem > 0)
         {

@@ -22,19 +22,19 @@ public class SpinItemViewController : MonoBehaviour
         int value = 0;
         if (type.Equals("health", System.StringComparison.OrdinalIgnoreCase))
         {
-            value = ItemPref.getHealthItem();
+            value = GamePref.getHealth();
         }
         else if (type.Equals("superdamage", System.StringComparison.OrdinalIgnoreCase))
         {
-            value = ItemPref.getSuperDamageItem();
+            value = GamePref.getSA();
         }
         else if (type.Equals("shield", System.StringComparison.OrdinalIgnoreCase))
         {
-            value = ItemPref.getShieldItem();
+            value = GamePref.getShield();
         }
         else if (type.Equals("freeze", System.StringComparison.OrdinalIgnoreCase))
         {
-            value = ItemPref.getFreezeItem();
+            value = GamePref.getFreeze();
         }
         text.text = "" + value;
     }

@@ -21,7 +21,7 @@ public class StartMenuGuideController : MonoBehaviour
         // off.
         yield return new WaitForEndOfFrame();
         yield return new WaitForSeconds(0);
-        if (!GuidePref.startGuide.getValue())
+        if (!GuidePref.StartGuideKey.getValue())
         {
             bool flag = false;
             startPlayButtonGuide(() => flag = true);
@@ -42,7 +42,7 @@ public class StartMenuGuideController : MonoBehaviour
         playButtonGuide.onGuideCompleted.RemoveAllListeners();
         playButtonGuide.onGuideCompleted.AddListener(() =>
         {
-            GuidePref.startGuide.setValue(true);
+            GuidePref.StartGuideKey.setValue(true);
             a();
             Debug.Log("Completed start guide");
         });

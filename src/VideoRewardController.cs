@@ -179,19 +179,19 @@ public class VideoRewardController : MonoBehaviour
 
             if (name.Equals("health"))
             {
-                ItemPref.addHealthItem(collectNumber);
+                GamePref.addHealth(collectNumber);
             }
             else if (name.Equals("super damage"))
             {
-                ItemPref.addSuperDamageItem(collectNumber);
+                GamePref.addSA(collectNumber);
             }
             else if (name.Equals("shield"))
             {
-                ItemPref.addShieldItem(collectNumber);
+                GamePref.addShield(collectNumber);
             }
             else
             {
-                ItemPref.addFreezeItem(collectNumber);
+                GamePref.addFreeze(collectNumber);
             }
 
             foreach(var itemNumberController in FindObjectsOfType<ItemNumberCountController>())
@@ -204,19 +204,19 @@ public class VideoRewardController : MonoBehaviour
         {
             if (name.Equals("health"))
             {
-                paramCurrentItemNumber = ItemPref.getHealthItem();
+                paramCurrentItemNumber = GamePref.getHealth();
             }
             else if (name.Equals("super damage"))
             {
-                paramCurrentItemNumber = ItemPref.getSuperDamageItem();
+                paramCurrentItemNumber = GamePref.getSA();
             }
             else if (name.Equals("shield"))
             {
-                paramCurrentItemNumber = ItemPref.getShieldItem();
+                paramCurrentItemNumber = GamePref.getShield();
             }
             else
             {
-                paramCurrentItemNumber = ItemPref.getFreezeItem();
+                paramCurrentItemNumber = GamePref.getFreeze();
             }
         }
     }

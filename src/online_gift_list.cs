@@ -32,10 +32,10 @@ public static class OnlineGiftList
 
     static void applyReward(int healthItem, int superDamageItem, int shieldItem, int freezeItem, int coinValue)
     {
-        if (healthItem > 0) ItemPref.addHealthItem(healthItem);
-        if (superDamageItem > 0) ItemPref.addSuperDamageItem(superDamageItem);
-        if (shieldItem > 0) ItemPref.addShieldItem(shieldItem);
-        if (freezeItem > 0) ItemPref.addFreezeItem(freezeItem);
+        if (healthItem > 0) GamePref.addHealth(healthItem);
+        if (superDamageItem > 0) GamePref.addSA(superDamageItem);
+        if (shieldItem > 0) GamePref.addShield(shieldItem);
+        if (freezeItem > 0) GamePref.addFreeze(freezeItem);
         if (coinValue > 0) GamePref.addCoin(coinValue);
         // Refreshes every coin display so the new balance shows at once.
         foreach (CoinController coinController in Object.FindObjectsOfType<CoinController>())

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AutomaticStickmanController : MonoBehaviour
+{
+    public StickmanArcherCharacter archer;
+}

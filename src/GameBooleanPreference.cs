@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// A bool kept in PlayerPrefs under key as 1 or 0.
+/// </summary>
+public class GameBooleanPreference
+{
+    string key;
+    bool defaultValue;
+
+    public GameBooleanPreference(string key, bool defaultValue)
+    {
+        this.key = key;
+        this.defaultValue = defaultValue;
+    }
+
+    public bool getValue()
+    {
+        return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1;
+    }
+
+    public void setValue(bool value)
+    {
+        PlayerPrefs.SetInt(key, value ? 1 : 0);
+        PlayerPrefs.Save();
+    }
+}

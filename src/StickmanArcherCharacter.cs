@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class StickmanArcherCharacter : MonoBehaviour
+{
+    public StickmanArcherController archer;
+}
