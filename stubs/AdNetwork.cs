@@ -1,6 +1,5 @@
 // Stand-in for the ad network SDK: a rewarded video that "plays" for one frame, and a banner flag.
 using System;
-using UnityEngine;
 
 public static class AdNetwork
 {
@@ -24,24 +23,9 @@ public static class AdNetwork
             return;
         }
         onOpened?.Invoke();
-        GameObject go = new GameObject("AdNetwork rewarded video");
-        UnityEngine.Object.DontDestroyOnLoad(go);
-        go.AddComponent<LaterFrame>().callback = () => onClosed?.Invoke(rewardedVideoWatched);
+        LaterFrame.call("AdNetwork rewarded video", () => onClosed?.Invoke(rewardedVideoWatched));
     }
 
     public static void ShowBanner(bool show) => bannerShown = show;
 
-    // Calls back in its first Update, then removes its GameObject.
-    private sealed class LaterFrame : MonoBehaviour
-    {
-        public Action callback;
-
-        private void Update()
-        {
-            Action call = callback;
-            callback = null;
-            try { call?.Invoke(); }
-            finally { Destroy(gameObject); }
-        }
-    }
 }
