@@ -101,8 +101,6 @@ namespace UnityEngine
         public float distance;
         public Vector2 pointA;
         public Vector2 pointB;
-
-        public bool isOverlapped => distance < 0f;
     }
 
     public struct ContactFilter2D

@@ -7,7 +7,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(Text(message));
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + Text(message));
         public static void LogError(object message) => Console.WriteLine("Error: " + Text(message));
 
         /// <summary>Does nothing: there is no screen to draw on.</summary>
