@@ -121,7 +121,6 @@ namespace UnityEngine
             if (endOfFrame || waitFrame >= Time.frameCount) return false;
             if (wait is WaitForSeconds) return Time.time >= waitUntil;
             if (wait is WaitForSecondsRealtime) return Time.unscaledTime >= waitUntil;
-            if (wait is Coroutine inner) return inner.done;
             return true;
         }
 

@@ -18,8 +18,6 @@ namespace UnityEngine
 
         public Transform transform { get; internal set; }
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, new Type[0]) { }
 
         public GameObject(string name, params Type[] components)

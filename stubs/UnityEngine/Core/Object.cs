@@ -35,8 +35,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Serialization.instantiate(original, null, true); }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Serialization.instantiate(original, parent, false); }
-
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Serialization.instantiate(original, parent, worldPositionStays); }
 
         /// <summary>Takes effect at the end of the frame.</summary>

@@ -6,7 +6,7 @@
 // "active" (default true) and "rect" (a RectTransform of that size) may be left out. A field holding a Component,
 // Transform or GameObject takes a path from the prefab's root ("" is the root) and gets what the field's type names
 // there; a Sprite field takes a Resources name; arrays take lists; [Serializable] class fields take objects; numbers,
-// bools and strings are as they are. A name that is not a field is set as a property (e.g. "enabled").
+// bools and strings are as they are.
 // A sprite is a blank placeholder named after its path, when Resources/<path>.png exists.
 using System;
 using System.Collections.Generic;
@@ -106,9 +106,7 @@ namespace UnityEngine
                     f.SetValue(target, convert(value, f.FieldType, root));
                     return;
                 }
-            PropertyInfo p = type.GetProperty(name);
-            if (p == null) throw new ArgumentException(type.Name + " has no field " + name);
-            p.SetValue(target, convert(value, p.PropertyType, root));
+            throw new ArgumentException(type.Name + " has no field " + name);
         }
 
         static object convert(JsonElement value, Type type, GameObject root)
@@ -127,19 +125,11 @@ namespace UnityEngine
                 for (int i = 0; i < array.Length; i++) array.SetValue(convert(value[i], type.GetElementType(), root), i);
                 return array;
             }
-            if (type.IsEnum) return value.ValueKind == JsonValueKind.String ? Enum.Parse(type, value.GetString()) : Enum.ToObject(type, value.GetInt32());
             if (value.ValueKind == JsonValueKind.Object)
             {
                 object obj = Activator.CreateInstance(type, true);
                 Serialization.fillDefaults(obj);
                 foreach (JsonProperty p in value.EnumerateObject()) setMember(obj, p.Name, p.Value, root);
-                return obj;
-            }
-            if (value.ValueKind == JsonValueKind.Array)
-            {
-                object obj = Activator.CreateInstance(type);
-                FieldInfo[] parts = type.GetFields(BindingFlags.Instance | BindingFlags.Public);
-                for (int i = 0; i < parts.Length && i < value.GetArrayLength(); i++) parts[i].SetValue(obj, value[i].GetSingle());
                 return obj;
             }
             return value.Deserialize(type);
