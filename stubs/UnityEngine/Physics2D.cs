@@ -14,23 +14,15 @@ namespace UnityEngine
         /// </summary>
         public int OverlapCollider(ContactFilter2D filter, Collider2D[] results)
         {
-            if (results == null || results.Length == 0) return 0;
             GetBox(out Vector2 min, out Vector2 max);
             int count = 0;
             foreach (Collider2D other in FindObjectsOfType<Collider2D>())
             {
                 if (count >= results.Length) break;
-                if (other == null || ReferenceEquals(other, this) || !other.enabled) continue;
-                GameObject go = other.gameObject;
-                if (go == null || !go.activeInHierarchy) continue;
-                if (filter.useLayerMask)
-                {
-                    int layer = go.layer;
-                    if (layer < 0 || layer > 31 || (filter.layerMask.value & (1 << layer)) == 0) continue;
-                }
+                if (ReferenceEquals(other, this) || !other.enabled) continue;
+                if (filter.useLayerMask && (filter.layerMask.value & (1 << other.gameObject.layer)) == 0) continue;
                 other.GetBox(out Vector2 oMin, out Vector2 oMax);
-                if (min.x < oMax.x && oMin.x < max.x && min.y < oMax.y && oMin.y < max.y)
-                    results[count++] = other;
+                if (overlaps(min, max, oMin, oMax)) results[count++] = other;
             }
             return count;
         }
@@ -46,8 +38,7 @@ namespace UnityEngine
             collider.GetBox(out Vector2 bMin, out Vector2 bMax);
             ColliderDistance2D result = new ColliderDistance2D();
 
-            bool overlap = aMin.x < bMax.x && bMin.x < aMax.x && aMin.y < bMax.y && bMin.y < aMax.y;
-            if (overlap)
+            if (overlaps(aMin, aMax, bMin, bMax))
             {
                 // Shortest move of B along each axis: towards + (B's min to A's max) or - (B's max to A's min).
                 float rightX = aMax.x - bMin.x, leftX = bMax.x - aMin.x;
@@ -82,6 +73,12 @@ namespace UnityEngine
                 result.distance = (pointA - pointB).magnitude;
             }
             return result;
+        }
+
+        // Strictly overlapping: boxes that only touch do not.
+        static bool overlaps(Vector2 aMin, Vector2 aMax, Vector2 bMin, Vector2 bMax)
+        {
+            return aMin.x < bMax.x && bMin.x < aMax.x && aMin.y < bMax.y && bMin.y < aMax.y;
         }
 
         // World box: centre at the transformed offset, size scaled by the absolute world scale.
