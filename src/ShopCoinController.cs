@@ -12,7 +12,6 @@ public class ShopCoinController : MonoBehaviour
 
     public void updateCoinUI(float time, float delay)
     {
-        // A zero time never lands TextValueCountTo's count, so the rows' (0, 0) uses its default time.
-        coinLabel.GetComponent<TextValueCountTo>().newValueTo(GamePref.getCoin(), time > 0 ? time : 0.65f, delay);
+        coinLabel.GetComponent<TextValueCountTo>().newValueTo(GamePref.getCoin(), time, delay);
     }
 }

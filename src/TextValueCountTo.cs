@@ -53,6 +53,9 @@ public class TextValueCountTo : MonoBehaviour {
 		currentTime = 0;
 		currentValue = newValue;
 		currentValueTime = 0;
+		// A count with no time left shows the new value at once, since Update only counts while time is left.
+		if (TargetTime <= 0)
+			textUI.text = newValue.ToString ();
 		// The animation starts from the displayed value, so the text must already be an integer
 		// string.
 		currentValueFloat = int.Parse (textUI.text);

@@ -74,9 +74,7 @@ public class ShopTests : EngineTest
         Assert.True(shop.changedWeapon);
         Assert.True(shown(rows[3], "Enabled/ActiveMark") && !shown(rows[3], "Locked"));
         Assert.True(shown(rows[0], "Enabled/ActiveButton") && !shown(rows[0], "Enabled/ActiveMark"));
-        EngineHost.Run(0.3f);
-        Assert.InRange(int.Parse(label.text), 24001, 29999);
-        EngineHost.Run(1);
+        EngineHost.Step();
         Assert.Equal("24000", label.text);
 
         rows[0].activeButtonClicked();
