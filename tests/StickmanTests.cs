@@ -30,13 +30,11 @@ public class StickmanTests : EngineTest
     }
 
     [Fact]
-    public void ArmourUpdateCopiesColoursPiecesAndHealth()
+    public void ArmourUpdateCopiesColoursEachHatAndHealth()
     {
         StickmanArcherCharacter enemy = newCharacter("Enemy", 100);
         StickmanArcherCharacter target = newCharacter("Player", 80);
         enemy.transform.Find("Body/Arm").gameObject.AddComponent<StickmanColorChange>().color = Color.red;
-        Transform hat = child(enemy.transform.Find("Body/Head"), "Hat", typeof(ArmorUpdateRegister));
-        hat.localPosition = new Vector3(0, 2, 0);
 
         StickmanArmorUpdate.UpdateStickmanArmor(enemy, target, 1.5f);
 
@@ -45,12 +43,23 @@ public class StickmanTests : EngineTest
         Assert.Equal(Color.red, part("Body/Arm/Joint").color);
         Assert.Equal(Color.white, part("Body/Arm/Bow").color);
         Assert.Equal(Color.white, part("Body/Leg").color);
-        Transform copy = target.transform.Find("Body/Head/Hat(Clone)");
-        Assert.NotNull(copy);
-        Assert.Equal(new Vector3(0, 2, 0), copy.localPosition);
-        HealthController health = target.GetComponentInChildren<HealthController>();
-        Assert.Equal(150f, health.maximumHealth);
-        Assert.Equal(150f, health.currentHealth);
+
+        foreach (ShopArmorList.Armor armor in ShopArmorList.armors)
+        {
+            target = newCharacter("Player", 80);
+            StickmanArmorUpdate.UpdateStickmanArmor(armor.prefab(), target, 1.12f);
+
+            ArmorUpdateRegister[] hats = target.GetComponentsInChildren<ArmorUpdateRegister>(true);
+            Assert.Equal(armor.path == "none" ? 0 : 1, hats.Length);
+            if (hats.Length == 1)
+            {
+                Assert.Same(target.transform.Find("Body/Head"), hats[0].transform.parent);
+                Assert.Equal("armor_" + armor.path + "_image", hats[0].GetComponent<Image>().sprite.name);
+            }
+            HealthController health = target.GetComponentInChildren<HealthController>();
+            Assert.Equal(112f, health.maximumHealth, 3);
+            Assert.Equal(112f, health.currentHealth, 3);
+        }
     }
 
     FlyStickmanController flyer;
