@@ -8,6 +8,17 @@ public class StickmanArcherController : MonoBehaviour
     /// </summary>
     public UnityEvent<float, ArrowController, Collision2D> onArrowHit;
 
+    /// <summary>
+    /// Makes an arrow at the archer's position and launches it.
+    /// </summary>
+    public void shoot(float speed, Vector3 direction)
+    {
+        ArrowController arrow = Instantiate(Resources.Load<ArrowController>("Arrow"));
+        arrow.transform.position = transform.position;
+        arrow.shooter = this;
+        arrow.GetComponent<Rigidbody2D>().velocity = direction * speed;
+    }
+
     public void idle()
     {
         GetComponent<Animator>().Play("idle");

@@ -9,6 +9,26 @@ public class StickmanUpdater : MonoBehaviour
     public int normalType;
     public bool watchRight;
 
+    void Awake()
+    {
+        onArrowHit.AddListener(takeHit);
+    }
+
+    /// <summary>
+    /// Takes the arrow's damage off the health in its children; onDie is raised once, when the health
+    /// reaches 0.
+    /// </summary>
+    void takeHit(float damage, ArrowController arrow, Collision2D collision)
+    {
+        HealthController health = GetComponentInChildren<HealthController>();
+        if (health.currentHealth <= 0)
+            return;
+        health.currentHealth = Mathf.Max(0, health.currentHealth - damage);
+        health.updateUI();
+        if (health.currentHealth <= 0)
+            onDie.Invoke();
+    }
+
     public void updateType(int type)
     {
         normalType = type;

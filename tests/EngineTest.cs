@@ -48,5 +48,22 @@ public abstract class EngineTest : IDisposable
         return t;
     }
 
+    /// <summary>A press at (100, 100) and its release at (40, 20) on the next frame; returns the arrow that was shot last.</summary>
+    protected static ArrowController dragAndRelease()
+    {
+        EngineHost.MouseDown(new Vector3(100, 100, 0));
+        EngineHost.Step();
+        EngineHost.MouseUp(new Vector3(40, 20, 0));
+        EngineHost.Step();
+        ArrowController[] arrows = UnityEngine.Object.FindObjectsOfType<ArrowController>();
+        return arrows[arrows.Length - 1];
+    }
+
+    /// <summary>What the physics engine does when an arrow it moved meets a collider.</summary>
+    protected static void collide(ArrowController arrow, Collider2D with)
+    {
+        arrow.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(with));
+    }
+
     protected static Transform newCanvas() { return newObject("Canvas", null, true, typeof(Canvas)).transform; }
 }

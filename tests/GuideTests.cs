@@ -111,10 +111,10 @@ public class GuideTests : EngineTest
 
     void closeHintAndShoot()
     {
-        console.onShootable.Invoke(10, 1, Vector3.one);
+        dragAndRelease();
         Assert.False(GuidePref.AimItemKey.getValue());
         superHint.SetActive(false);
-        console.onShootable.Invoke(10, 1, Vector3.one);
+        dragAndRelease();
         Assert.True(GuidePref.AimItemKey.getValue());
     }
 
@@ -130,10 +130,13 @@ public class GuideTests : EngineTest
         Assert.True(enemyAnimator.GetCurrentAnimatorStateInfo(0).IsName("idle"));
 
         aimHint.SetActive(false);
-        player.onArrowHit.Invoke(10, null, new Collision2D(ground));
+        ArrowController arrow = dragAndRelease();
+        Assert.Equal(new Vector3(-300, -200, 5), arrow.transform.position);
+        Assert.True(arrow.GetComponent<Rigidbody2D>().velocity == new Vector2(60, 80));
+        collide(arrow, ground);
         Assert.True(aimHint.activeSelf);
         Assert.False(GuidePref.AimGuideKey.getValue());
-        player.onArrowHit.Invoke(10, null, new Collision2D(enemyBody));
+        collide(dragAndRelease(), enemyBody);
         Assert.True(GuidePref.AimGuideKey.getValue());
         Assert.False(console.showGuide);
 

@@ -82,7 +82,20 @@ public class StickmanTests : EngineTest
         HealthController health = child(man, "Health", typeof(HealthController)).GetComponent<HealthController>();
         health.maximumHealth = 100;
         health.currentHealth = 40;
+        StickmanArcherCharacter player = child(null, "Player", typeof(StickmanArcherCharacter)).GetComponent<StickmanArcherCharacter>();
+        player.archer = child(player.transform, "Archer", typeof(StickmanArcherController)).GetComponent<StickmanArcherController>();
+        child(null, "Console", typeof(DragConsoleController)).GetComponent<DragConsoleController>().archerCharacter = player;
         EngineHost.Step();
+    }
+
+    // An arrow the player shoots, meeting the flyer where the engine moved it.
+    void hitFlyer()
+    {
+        ArrowController arrow = dragAndRelease();
+        arrow.transform.position = new Vector3(5, 0, 0);
+        collide(arrow, flyerUpdater.transform.Find("Collider").GetComponent<Collider2D>());
+        EngineHost.Step();
+        Assert.True(arrow == null);
     }
 
     [Fact]
@@ -103,16 +116,14 @@ public class StickmanTests : EngineTest
 
         flyerUpdater.setWatchRight(true);
         newObject("Wall", null, true, typeof(Collider2D)).transform.position = new Vector3(5.6f, 0, 0);
-        GameObject arrow = newObject("Arrow", null, true, typeof(ArrowController));
-        arrow.transform.position = new Vector3(5, 0, 0);
-        flyerUpdater.onArrowHit.Invoke(10, arrow.GetComponent<ArrowController>(), null);
-        EngineHost.Step();
+        hitFlyer();
 
         Assert.True(passenger.gameObject.activeInHierarchy);
         Assert.False(flyer.gameObject.activeSelf);
         Assert.Equal(4.6f, passenger.transform.position.x, 4);
         Assert.True(passenger.watchRight);
-        Assert.True(arrow == null);
+        Assert.Equal(30f, health.currentHealth);
+        Assert.False(passenger.stickman.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("die"));
         Assert.Empty(EngineHost.errors);
     }
 
@@ -120,11 +131,9 @@ public class StickmanTests : EngineTest
     public void FlyingStickmanHandsBackPassengerOnDeathAndStop()
     {
         newFlight();
-        flyerUpdater.onDie.Invoke();
-        Assert.False(flyer.gameObject.activeSelf);
-
+        passenger.transform.parent.GetComponentInChildren<HealthController>().currentHealth = 10;
         flyer.applyFlight(passenger.transform.parent);
-        flyerUpdater.onDie.Invoke();
+        hitFlyer();
         Assert.True(passenger.gameObject.activeInHierarchy);
         Assert.False(flyer.gameObject.activeSelf);
         Assert.True(passenger.stickman.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("die"));

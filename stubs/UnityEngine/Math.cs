@@ -17,6 +17,7 @@ namespace UnityEngine
         public static Vector2 one => new Vector2(1f, 1f);
 
         public float magnitude => (float)Math.Sqrt((double)x * x + (double)y * y);
+        public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: 2D colliders as plain axis-aligned boxes (queries only, no simulation).
+// Stand-in for the Unity engine: 2D colliders as plain axis-aligned boxes and bodies (queries only, no simulation).
 using System;
 
 namespace UnityEngine
@@ -110,6 +110,12 @@ namespace UnityEngine
     {
         /// <summary>Every layer collides with every layer.</summary>
         public static int GetLayerCollisionMask(int layer) => -1;
+    }
+
+    /// <summary>Holds the velocity it is given; nothing moves the body (no simulation).</summary>
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
     }
 
     public class Collision2D
