@@ -29,8 +29,10 @@ public class DragConsoleController : MonoBehaviour
             // the string is pulled on the screen, speed is that pull in world units.
             Vector2 drag = pressPosition - Input.mousePosition;
             Vector2 pull = Camera.main.ScreenToWorldPoint(pressPosition) - Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            onShootable.Invoke(pull.magnitude, drag.magnitude, pull.normalized);
-            archerCharacter.archer.shoot(pull.magnitude, pull.normalized);
+            float speed = pull.magnitude;
+            Vector3 direction = pull.normalized;
+            onShootable.Invoke(speed, drag.magnitude, direction);
+            archerCharacter.archer.shoot(speed, direction);
         }
     }
 }

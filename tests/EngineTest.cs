@@ -59,10 +59,10 @@ public abstract class EngineTest : IDisposable
         return arrows[arrows.Length - 1];
     }
 
-    /// <summary>What the physics engine does when an arrow it moved meets a collider.</summary>
-    protected static void collide(ArrowController arrow, Collider2D with)
+    /// <summary>What the physics engine does when a body it moved meets a collider.</summary>
+    protected static void collide(Component body, Collider2D with)
     {
-        arrow.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(with));
+        body.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(with));
     }
 
     protected static Transform newCanvas() { return newObject("Canvas", null, true, typeof(Canvas)).transform; }

@@ -145,7 +145,7 @@ public class GuideTests : EngineTest
         Assert.True(boomHint.activeSelf);
         var bomb = canvas.GetChild(0).GetComponent<BoomController>();
         Assert.Equal(new Vector3(-300, 50, 5), bomb.transform.position);
-        bomb.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(ground));
+        collide(bomb, ground);
         Assert.True(GuidePref.BoomGuideKey.getValue());
         Assert.False(boomHint.activeSelf);
 

@@ -42,7 +42,7 @@ public class HelperTests : EngineTest
         GameObject killer = newObject("Killer", null, true, typeof(DestroyEverythingController));
         GameObject hit = newObject("Hit", null, true, typeof(Collider2D));
         GameObject touched = newObject("Touched", null, true, typeof(Collider2D));
-        killer.SendMessage("OnCollisionEnter2D", new Collision2D(hit.GetComponent<Collider2D>()));
+        collide(killer.transform, hit.GetComponent<Collider2D>());
         killer.SendMessage("OnTriggerEnter2D", touched.GetComponent<Collider2D>());
         EngineHost.Step();
         Assert.True(hit == null && touched == null);
