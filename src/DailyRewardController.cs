@@ -42,8 +42,9 @@ public class DailyRewardController : MonoBehaviour
 
     void UpdateUI ()
     {
-        // Ticks only the slot matching the current day ID; after today is claimed, getDayID steps
-        // back by one, so the slot just claimed stays ticked.
+        // Ticks the claimed slots before the current day ID, and the current one once today is
+        // claimed; after today is claimed, getDayID steps back by one, so the slot just claimed
+        // stays ticked.
         int index = DailyRewardPref.getDayID();
         bool isTodayRewarded = DailyRewardPref.isTodayRewarded();       
 
@@ -51,11 +52,11 @@ public class DailyRewardController : MonoBehaviour
         {
             if (i < index)
             {
-                items[i].setTick(false);
+                items[i].setTick(true);
             }
             else if (i == index)
             {
-                items[i].setTick(true);
+                items[i].setTick(isTodayRewarded);
             }
             else
             {

@@ -41,8 +41,8 @@ public static class FOnPlayerRecord
 
     public static Records getPlayerRecord()
     {
-        // With no saved value, FromJson gets an empty string rather than stored JSON.
-        return JsonUtility.FromJson<Records>(PlayerPrefs.GetString(RECORD_KEY, string.Empty));
+        // With no saved value, FromJson gets an empty string and gives null, so a zero record is returned.
+        return JsonUtility.FromJson<Records>(PlayerPrefs.GetString(RECORD_KEY, string.Empty)) ?? new Records();
     }
 
     public static void saveRecord(Records Records)

@@ -43,9 +43,8 @@ public static class GamePref
         }
         string encr = PlayerPrefs.GetString (PersistKeyInapp);
         int c = EncryptString.parseInteger (EncryptString.SimpleDecrypt (encr));
-        // A zero or unreadable encrypted value falls back to the older plain integer key, so a
-        // balance spent to exactly zero reads the old value instead.
-        if (c <= 0) {
+        // With no encrypted value yet, the balance is read from the older plain integer key.
+        if (!PlayerPrefs.HasKey (PersistKeyInapp)) {
             //old version
             c = PlayerPrefs.GetInt (PersistKeyCoin, 0);
         }

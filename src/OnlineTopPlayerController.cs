@@ -43,7 +43,8 @@ public class OnlineTopPlayerController : MonoBehaviour
         yield return new WaitForEndOfFrame();
         // Saving the new list here makes the next Start show it immediately.
         FOnTopPlayer.setPlayerList(Info);
-        int preRank = arranger.playersInformation != null ? arranger.playersInformation.playerIndex : -1;
+        // The previous index is used on the new list, so one past its end counts as none.
+        int preRank = arranger.playersInformation != null && arranger.playersInformation.playerIndex < Info.playersInformation.Length ? arranger.playersInformation.playerIndex : -1;
         // Reads the rank of the player's entry in the previous list; -1 when there was none, which
         // falls back to Info.playerIndex below.
         int newRank = arranger.playersInformation == null ? -1 : arranger.playersInformation.playersInformation[arranger.playersInformation.playerIndex].rank;

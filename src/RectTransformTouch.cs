@@ -30,10 +30,9 @@ public class RectTransformTouch : MonoBehaviour
             if (rectTransform.rect.Contains(transform.InverseTransformPoint(point)))
             {
                 onTouchDown.Invoke();
+                // Only a press inside the rect lets a release inside it count as a click.
+                isMouseDownInside = true;
             }
-            // Set even when the press lands outside the rect, so a release inside it still counts
-            // as a click.
-            isMouseDownInside = true;
         }
 
         if(Input.GetMouseButtonUp(0) && isMouseDownInside)

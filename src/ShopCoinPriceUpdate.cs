@@ -5,11 +5,19 @@ public class ShopCoinPriceUpdate : MonoBehaviour {
 
 	public Transform items;
 
+	System.Action onPriceUpdate;
+
 	void Start () {
 		UpdatePrice ();
 	}
 
+	void OnDestroy () {
+		ShopCoinPref.onUpdate -= onPriceUpdate;
+	}
+
 	public void UpdatePrice () {
+		ShopCoinPref.onUpdate -= onPriceUpdate;
+		onPriceUpdate = null;
 		for (var i = 0;i < items.childCount;i ++) {
 			var tranform = items.GetChild (i);
 			var numberText = tranform.Find ("Preview/NumberOfCoin").GetComponentInChildren<Text> ();
@@ -18,15 +26,16 @@ public class ShopCoinPriceUpdate : MonoBehaviour {
 			// yet bought shows double coins, e.g. 3500 shows as 7000.
 			numberText.text = (ShopCoinPref.current.items [tranform.GetSiblingIndex ()].coin * (ShopCoinFirstBuyController.isIDHadBought (tranform.GetSiblingIndex ()) ? 1 : 2)).ToString ();
 			priceText.text = ShopCoinPref.current.items [tranform.GetSiblingIndex ()].price + " $";
-			// Adds a handler each time UpdatePrice runs and never removes it. The check skips
-			// updates after this object is destroyed.
-			ShopCoinPref.onUpdate += () => {
+			// The handlers of the last UpdatePrice replace the earlier ones and go at destroy. The
+			// check skips updates after this object is destroyed.
+			onPriceUpdate += () => {
 				if (this != null && numberText != null && priceText != null) {
 					numberText.text = (ShopCoinPref.current.items [tranform.GetSiblingIndex ()].coin * (ShopCoinFirstBuyController.isIDHadBought (tranform.GetSiblingIndex ()) ? 1 : 2)).ToString ();
 					priceText.text = ShopCoinPref.current.items [tranform.GetSiblingIndex ()].price + " $";
 				}
 			};
 		}
+		ShopCoinPref.onUpdate += onPriceUpdate;
 	}
 
 }

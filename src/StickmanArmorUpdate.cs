@@ -19,7 +19,7 @@ public class StickmanArmorUpdate : MonoBehaviour
         for (int i = 0; i < componentsInChildren.Length; i++)
         {
             StickmanColorChange stickmanColorChange = componentsInChildren[i];
-            // Target found by the same relative path; an empty path finds the target root.
+            // Target found by the same relative path.
             stickmanColorChange.ApplyColor(stickmanArcherCharacter.transform.Find(StickmanArmorUpdate.GetGameObjectPath(stickmanColorChange.transform, enemy.transform)));
         }
         ArmorUpdateRegister[] componentsInChildren2 = enemy.GetComponentsInChildren<ArmorUpdateRegister>(true);
@@ -40,8 +40,8 @@ public class StickmanArmorUpdate : MonoBehaviour
         Transform transform2 = transform;
         if (transform2.parent == rootTransform)
         {
-            // A direct child of the root maps to the root itself.
-            return string.Empty;
+            // A direct child of the root maps to the target's child of the same name.
+            return transform2.name;
         }
         string text = transform2.name;
         while (transform2.parent != null && transform2.parent != rootTransform)

@@ -28,10 +28,10 @@ public class TextValueCountTo : MonoBehaviour {
 				textUI.text = currentValue.ToString ();
 			} else {
 				float Value = currentValue - currentValueFloat;
-				float remainTime = currentTimeTarget - currentTime;
-				// Moves the remaining difference proportionally to the elapsed share of the
-				// remaining time, so it reaches the target on time. For example, 100 left with 0.1
-				// s remaining and a 0.02 s frame adds 20.
+				float remainTime = currentTimeTarget - currentTime + Time.unscaledDeltaTime;
+				// Moves the remaining difference proportionally to the elapsed share of the time
+				// remaining before this frame, so it reaches the target on time. For example, 100
+				// left with 0.1 s remaining and a 0.02 s frame adds 20.
 				currentValueFloat += Value * (Time.unscaledDeltaTime / remainTime);
 				currentValueTime += Time.unscaledDeltaTime;
 				// The label is redrawn at most every 0.025 s rather than every frame.

@@ -19,8 +19,8 @@ public class DailyRewardTests : EngineTest
         Assert.Equal(canvas, daily.transform.parent);
         for (int i = 0; i < 7; i++)
         {
-            Assert.Equal(i == 3, daily.items[i].tick.gameObject.activeSelf);
-            Assert.Equal(i != 3, daily.items[i].dayText.gameObject.activeSelf);
+            Assert.Equal(i < 3, daily.items[i].tick.gameObject.activeSelf);
+            Assert.Equal(i >= 3, daily.items[i].dayText.gameObject.activeSelf);
         }
 
         daily.CollectButton();

@@ -78,6 +78,19 @@ public class OnlineTests : EngineTest
         Assert.Equal(1 - 35f / 580, scroll.verticalNormalizedPosition, 4);
         Assert.Equal(2, FOnTopPlayer.getPlayerList().playerIndex);
         Assert.Empty(EngineHost.errors);
+
+        // The saved list was longer and had the player past the end of the new one.
+        var longer = new List<FOnTopPlayer.PlayerInformation>(earlier.playersInformation);
+        for (int rank = 26; longer.Count < 18; rank++)
+            longer.Add(new FOnTopPlayer.PlayerInformation { rank = rank });
+        FOnTopPlayer.setPlayerList(new FOnTopPlayer.PlayerList { playerIndex = 17, playersInformation = longer.ToArray() });
+        EngineHost.Reset();
+        buildLeaderboard();
+        EngineHost.Step();
+        Assert.Equal(slot(14), rows()[2].rectTransform.anchoredPosition.y);
+        EngineHost.Run(5);
+        Assert.Equal(slot(2), rows()[2].rectTransform.anchoredPosition.y);
+        Assert.Empty(EngineHost.errors);
     }
 
     static FOnFindCompetitor.FindCompetitorInformation search(Bet bet)
@@ -196,7 +209,7 @@ public class OnlineTests : EngineTest
     public void RecordsAndTopListAreHandedOverAndSavedOnesReadBack()
     {
         FOnPlayerRecord.Records handed = null;
-        Assert.Null(FOnPlayerRecord.requestPlayerRecord(r => handed = r));
+        Assert.Equal(0, FOnPlayerRecord.requestPlayerRecord(r => handed = r).win);
         Assert.Equal(100, handed.win);
         FOnTopPlayer.PlayerList list = null;
         Assert.Null(FOnTopPlayer.requestTopPlayerInformation(l => list = l));

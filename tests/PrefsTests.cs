@@ -30,6 +30,8 @@ public class PrefsTests : EngineTest
         Assert.Equal(1234, GamePref.getCoin());
         GamePref.addCoin(6);
         Assert.Equal(1240, GamePref.getCoin());
+        GamePref.addCoin(-1240);
+        Assert.Equal(0, GamePref.getCoin());
 
         GamePref.addHealth(2);
         GamePref.addHealth(-5);

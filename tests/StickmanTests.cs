@@ -35,8 +35,10 @@ public class StickmanTests : EngineTest
         StickmanArcherCharacter enemy = newCharacter("Enemy", 100);
         StickmanArcherCharacter target = newCharacter("Player", 80);
         enemy.transform.Find("Body/Arm").gameObject.AddComponent<StickmanColorChange>().color = Color.red;
+        child(enemy.transform.Find("Body"), "Cape", typeof(ArmorUpdateRegister));
 
         StickmanArmorUpdate.UpdateStickmanArmor(enemy, target, 1.5f);
+        Assert.Same(target.transform.Find("Body"), target.GetComponentInChildren<ArmorUpdateRegister>().transform.parent);
 
         Image part(string path) => target.transform.Find(path).GetComponent<Image>();
         Assert.Equal(Color.red, part("Body/Arm/Line").color);
