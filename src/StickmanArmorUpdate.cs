@@ -15,20 +15,17 @@ public class StickmanArmorUpdate : MonoBehaviour
     /// </summary>
     public static void UpdateStickmanArmor(StickmanArcherCharacter enemy, StickmanArcherCharacter stickmanArcherCharacter, float EnemyHealth)
     {
-        StickmanColorChange[] componentsInChildren = enemy.GetComponentsInChildren<StickmanColorChange>(true);
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        foreach (StickmanColorChange stickmanColorChange in enemy.GetComponentsInChildren<StickmanColorChange>(true))
         {
-            StickmanColorChange stickmanColorChange = componentsInChildren[i];
             // Target found by the same relative path.
-            stickmanColorChange.ApplyColor(stickmanArcherCharacter.transform.Find(StickmanArmorUpdate.GetGameObjectPath(stickmanColorChange.transform, enemy.transform)));
+            stickmanColorChange.ApplyColor(stickmanArcherCharacter.transform.Find(GetGameObjectPath(stickmanColorChange.transform, enemy.transform)));
         }
-        ArmorUpdateRegister[] componentsInChildren2 = enemy.GetComponentsInChildren<ArmorUpdateRegister>(true);
-        foreach (ArmorUpdateRegister armorUpdateRegister in componentsInChildren2)
+        foreach (ArmorUpdateRegister armorUpdateRegister in enemy.GetComponentsInChildren<ArmorUpdateRegister>(true))
         {
             // Each registered piece is cloned under the same-path parent, keeping local transform.
-            Transform transform = UnityEngine.Object.Instantiate<Transform>(armorUpdateRegister.transform, stickmanArcherCharacter.transform.Find(StickmanArmorUpdate.GetGameObjectPath(armorUpdateRegister.transform.parent, enemy.transform)), false);
+            Instantiate(armorUpdateRegister.transform, stickmanArcherCharacter.transform.Find(GetGameObjectPath(armorUpdateRegister.transform.parent, enemy.transform)), false);
         }
-        stickmanArcherCharacter.GetComponentInChildren<HealthController>(true).setMaximumHealth((float)enemy.GetComponentInChildren<HealthController>(true).maximumHealth * EnemyHealth);
+        stickmanArcherCharacter.GetComponentInChildren<HealthController>(true).setMaximumHealth(enemy.GetComponentInChildren<HealthController>(true).maximumHealth * EnemyHealth);
     }
 
     /// <summary>
@@ -37,18 +34,17 @@ public class StickmanArmorUpdate : MonoBehaviour
     /// </summary>
     private static string GetGameObjectPath(Transform transform, Transform rootTransform)
     {
-        Transform transform2 = transform;
-        if (transform2.parent == rootTransform)
+        if (transform.parent == rootTransform)
         {
             // A direct child of the root maps to the target's child of the same name.
-            return transform2.name;
+            return transform.name;
         }
-        string text = transform2.name;
-        while (transform2.parent != null && transform2.parent != rootTransform)
+        string path = transform.name;
+        while (transform.parent != null && transform.parent != rootTransform)
         {
-            transform2 = transform2.parent;
-            text = transform2.name + "/" + text;
+            transform = transform.parent;
+            path = transform.name + "/" + path;
         }
-        return text;
+        return path;
     }
 }
