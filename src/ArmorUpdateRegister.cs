@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class ArmorUpdateRegister : MonoBehaviour
 {
-    public ArmorUpdateRegister()
-    {
-    }
-
     private void Start()
     {
     }

@@ -9,7 +9,7 @@ public class DistanceTest : MonoBehaviour
     {
         myCollider = GetComponent<Collider2D>();
         // Uses the layers this object's layer collides with per the physics matrix.
-        ContactMask = (LayerMask)Physics2D.GetLayerCollisionMask(gameObject.layer);
+        ContactMask = Physics2D.GetLayerCollisionMask(gameObject.layer);
     }
 
     void Update()

@@ -19,7 +19,7 @@ public class FlyStickmanController : MonoBehaviour
         this.flyingCollider = this.stickmanUpdater.transform.Find("Collider").GetComponent<Collider2D>();
         // Kept off so it only takes part in collisions during the push-out test.
         this.flyingCollider.enabled = false;
-        this.ContactMask = (LayerMask)Physics2D.GetLayerCollisionMask(LayerMask.NameToLayer("PhysicsWorld"));
+        this.ContactMask = Physics2D.GetLayerCollisionMask(LayerMask.NameToLayer("PhysicsWorld"));
         this.stickmanUpdater.onDie.AddListener(this.passengerDie);
     }
 
