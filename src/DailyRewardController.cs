@@ -26,7 +26,7 @@ public class DailyRewardController : MonoBehaviour
     public static void checkDailyReward() {
         int day = DailyRewardPref.getDayID();
         if (!DailyRewardPref.isTodayRewarded() && day < 7) {
-            DailyRewardController dailyRewardController = InstantiatePopup<DailyRewardController>("Daily Reward");
+            InstantiatePopup<DailyRewardController>("Daily Reward");
         }
     }
 
@@ -36,8 +36,7 @@ public class DailyRewardController : MonoBehaviour
         // other UI; with no canvas in the scene this throws.
         Canvas canvas = FindObjectsOfType<Canvas>().OrderBy(c => c.sortingOrder).LastOrDefault();
         T prefab = Resources.Load<T>(viewName);
-        T inst = Instantiate<T>(prefab, canvas.transform, false);
-        return inst;
+        return Instantiate(prefab, canvas.transform, false);
     }
 
     void UpdateUI ()

@@ -11,9 +11,6 @@ public class FOnSurvivalSimulation : MonoBehaviour
 
     public void _StartGame(System.Action<FOnSurvival.SurvivalStartInformation> startEventHandler, ref System.Action<FOnSurvival.PlayerAddScoreInformation> playerAddScoreEventHandler, System.Action<FOnSurvival.CompetitorScoreInformation> competitorScoreEventHandler, ref System.Action playerDeadEventHandler, System.Action<FOnSurvival.SurvivalFinishInformation> finishEventHandler, ref System.Action playerBehaviourErrorEventHandler, System.Action backToPlayHomeScreenEventHandler)
     {
-        // Local copies are captured by the lambdas below.
-        var cScore = competitorScoreEventHandler;
-        var fin = finishEventHandler;
         startEventHandler(new FOnSurvival.SurvivalStartInformation
         {
             startAfter = 1f
@@ -38,7 +35,7 @@ public class FOnSurvivalSimulation : MonoBehaviour
             delay(() =>
             {
                 killCount++;
-                cScore(new FOnSurvival.CompetitorScoreInformation
+                competitorScoreEventHandler(new FOnSurvival.CompetitorScoreInformation
                 {
                     index = killCount,
                     newKills = coinAdd
@@ -52,7 +49,7 @@ public class FOnSurvivalSimulation : MonoBehaviour
         {
             print("Player dead");
 
-            fin(new FOnSurvival.SurvivalFinishInformation {
+            finishEventHandler(new FOnSurvival.SurvivalFinishInformation {
                 isWin = false,
 
                 scorePoint = scorePoint,
@@ -66,7 +63,7 @@ public class FOnSurvivalSimulation : MonoBehaviour
         // Surviving 60 seconds reports a win; the destroy also stops later scheduled kill events.
         delay(() =>
         {
-            fin(new FOnSurvival.SurvivalFinishInformation
+            finishEventHandler(new FOnSurvival.SurvivalFinishInformation
             {
                 isWin = true,
 

@@ -57,7 +57,7 @@ public class RateMeController : MonoBehaviour
         {
             // Adds the negative of the count, bringing it back to zero.
             addRateMeCount(-getRateMeCount());
-            RateMeController rateMeController = Instantiate(Resources.Load<RateMeController>("Rate Me"), UniGOFunc.uppderCanvas().transform, false);
+            Instantiate(Resources.Load<RateMeController>("Rate Me"), UniGOFunc.uppderCanvas().transform, false);
         }
         else addRateMeCount(1);
     }

@@ -14,8 +14,7 @@ public static class ShopCoinPref {
 		get {
 			if (info == null) {
 				info = getCoinsInformation ();
-				Action<GlobalCoinFunction.ShopCoinInformation> handle = handle_request;
-				GlobalCoinFunction.requestShopCoinValue (handle);
+				GlobalCoinFunction.requestShopCoinValue (handle_request);
 			}
 			return info;
 		}
@@ -26,8 +25,8 @@ public static class ShopCoinPref {
 		var infos = JsonUtility.FromJson<GlobalCoinFunction.ShopCoinInformation> (jsonString);
 		// Missing or unparsable JSON falls back to the built-in eight packs.
 		if (infos == null || infos.items == null) {
-			var infox = new GlobalCoinFunction.ShopCoinInformation ();
-			infox.items = new GlobalCoinFunction.ShopCoinItem[8] {
+			infos = new GlobalCoinFunction.ShopCoinInformation ();
+			infos.items = new GlobalCoinFunction.ShopCoinItem[8] {
 				new GlobalCoinFunction.ShopCoinItem () { coin = 3500, price = "0.99" },
 					new GlobalCoinFunction.ShopCoinItem () { coin = 11000,price = "2.99" },
 					new GlobalCoinFunction.ShopCoinItem () { coin = 19000,price = "4.99" },
@@ -37,7 +36,6 @@ public static class ShopCoinPref {
 					new GlobalCoinFunction.ShopCoinItem () { coin = 150000,price = "29.99" },
 					new GlobalCoinFunction.ShopCoinItem () { coin = 210000,price = "39.99" },
 			};
-			infos = infox;
 		}
 		return infos;
 	}

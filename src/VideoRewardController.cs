@@ -58,9 +58,8 @@ public class VideoRewardController : MonoBehaviour
         VideoRewardController prefab = Resources.Load<VideoRewardController>("VideoReward");
         // The popup goes under the canvas with the highest sorting order so it draws on top; it
         // fails if there is no canvas.
-        var temp = Instantiate(prefab, FindObjectsOfType<Canvas>().OrderBy(a=>a.sortingOrder).LastOrDefault().transform, false);
-        instance = temp;
-        return temp;
+        instance = Instantiate(prefab, FindObjectsOfType<Canvas>().OrderBy(a=>a.sortingOrder).LastOrDefault().transform, false);
+        return instance;
     }
 
     public void UpdateContent()
