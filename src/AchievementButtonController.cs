@@ -22,7 +22,7 @@ public class AchievementButtonController : MonoBehaviour
     }
     public void UpdateContent()
     {
-        if (ArchievementList.bii.hasUnClaimedAchievement())
+        if (ArchievementList.instance.hasUnClaimedAchievement())
         {
             // Needs a child named exactly "HighLight"; if none exists, Find returns null and this
             // line throws.

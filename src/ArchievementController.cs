@@ -27,7 +27,7 @@ public class ArchievementController : MonoBehaviour
         foreach (Transform row in rows)
             Destroy(row.gameObject);
         rows.Clear();
-        foreach (ArchievementInterface archievement in ArchievementList.bii.archievements)
+        foreach (ArchievementInterface archievement in ArchievementList.instance.archievements)
         {
             Transform row = Instantiate(rowTemplate, rowTemplate.parent, false);
             row.gameObject.SetActive(true);

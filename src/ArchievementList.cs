@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class ArchievementList
 {
-    public static ArchievementList bii = new ArchievementList();
+    public static ArchievementList instance = new ArchievementList();
 
     public ArchievementInterface[] archievements;
 

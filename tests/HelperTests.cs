@@ -26,7 +26,7 @@ public class HelperTests : EngineTest
         claim.GetComponent<Button>().onClick.Invoke();
         Assert.False(highLight.activeSelf);
         Assert.False(claim.gameObject.activeSelf);
-        Assert.True(ArchievementList.bii.archievements[0].isClaimed());
+        Assert.True(ArchievementList.instance.archievements[0].isClaimed());
         Assert.Empty(EngineHost.errors);
     }
 
