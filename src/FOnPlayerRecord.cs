@@ -45,9 +45,9 @@ public static class FOnPlayerRecord
         return JsonUtility.FromJson<Records>(PlayerPrefs.GetString(RECORD_KEY, string.Empty)) ?? new Records();
     }
 
-    public static void saveRecord(Records Records)
+    public static void saveRecord(Records records)
     {
-        PlayerPrefs.SetString(RECORD_KEY, JsonUtility.ToJson(Records));
+        PlayerPrefs.SetString(RECORD_KEY, JsonUtility.ToJson(records));
         PlayerPrefs.Save();
     }
 }

@@ -16,21 +16,21 @@ public class SalePopupWeaponItemController : MonoBehaviour
     /// </summary>
     public void UpdateView()
     {
-        WeaponPref.WeaponProperty w1Prop = WeaponPref.weapons[WeaponID];
-        transform.Find("Name").GetComponentInChildren<Text>().text = w1Prop.name;
+        WeaponPref.WeaponProperty weapon = WeaponPref.weapons[WeaponID];
+        transform.Find("Name").GetComponentInChildren<Text>().text = weapon.name;
 
-        string imageAssetPath = "img_" + w1Prop.id;
+        string imageAssetPath = "img_" + weapon.id;
         // The sprite is looked up by "img_" plus the weapon's string id under a Resources folder.
         Sprite wImageAsset = Resources.Load(imageAssetPath, typeof(Sprite)) as Sprite;
         transform.Find("Image").GetComponent<Image>().sprite = wImageAsset;
 
-        Transform infoWin1 = transform.Find("Info");
+        Transform info = transform.Find("Info");
 
         // The damage bar uses damage as an Image fill amount, which Unity clamps to the 0 to 1
         // range.
-        infoWin1.Find("Damage/Value/Image").GetComponent<Image>().fillAmount = w1Prop.damage;
-        infoWin1.Find("Delay/Value").GetComponentInChildren<Text>().text = w1Prop.delayTime;
-        infoWin1.Find("Power/Value").GetComponentInChildren<Text>().text = w1Prop.powerInfo;
+        info.Find("Damage/Value/Image").GetComponent<Image>().fillAmount = weapon.damage;
+        info.Find("Delay/Value").GetComponentInChildren<Text>().text = weapon.delayTime;
+        info.Find("Power/Value").GetComponentInChildren<Text>().text = weapon.powerInfo;
     }
 
 }

@@ -167,15 +167,11 @@ public class ShopArmorItemController : MonoBehaviour
         GetComponentInParent<ShopCoinController>().changedWeapon = true;
     }
 
-    IEnumerator destroyiTween(GameObject a, float b)
+    IEnumerator destroyiTween(GameObject target, float time)
     {
-        yield return new WaitForSecondsRealtime(b);
-        iTween[] all = a.GetComponents<iTween>();
-        for (int i = 0; i < all.Length; i++)
-        {
-            iTween t = all[i];
+        yield return new WaitForSecondsRealtime(time);
+        foreach (iTween t in target.GetComponents<iTween>())
             Destroy(t);
-        }
     }
 
     /// <summary>

@@ -175,15 +175,15 @@ public class SpinEngine : MonoBehaviour {
             float accDistance = 0;
             for(int i = 0; i < curves.Length; ++i)
             {
-                float temp = accTime + curves[i].duration;
-                float tempDis = accDistance + curves[i].distance;
-                if (temp > t)
+                float endTime = accTime + curves[i].duration;
+                float endDistance = accDistance + curves[i].distance;
+                if (endTime > t)
                 {
                     float partialTime = t - accTime;
                     return accDistance + curves[i].getDistance(partialTime);
                 }
-                accTime = temp;
-                accDistance = tempDis;
+                accTime = endTime;
+                accDistance = endDistance;
                 
             }
 

@@ -21,7 +21,7 @@ public class StickmanColorChange : MonoBehaviour
         // Lets inspector edits preview the colour in the editor.
         if (Application.isEditor)
         {
-            this.ApplyColor(base.transform);
+            this.ApplyColor(transform);
         }
     }
 
@@ -29,11 +29,11 @@ public class StickmanColorChange : MonoBehaviour
     {
         // Only images whose texture is named "stick" or "stickround" are tinted, leaving other
         // parts alone.
-        foreach (Image current in from x in transform.GetComponentsInChildren<Image>(true)
-                                  where x.mainTexture.name.Equals("stickround") || x.mainTexture.name.Equals("stick")
-                                  select x)
+        foreach (Image image in from x in transform.GetComponentsInChildren<Image>(true)
+                                where x.mainTexture.name.Equals("stickround") || x.mainTexture.name.Equals("stick")
+                                select x)
         {
-            current.color = this.color;
+            image.color = this.color;
         }
     }
 }

@@ -27,12 +27,12 @@ public class TextValueCountTo : MonoBehaviour {
 				currentValueFloat = currentValue;
 				textUI.text = currentValue.ToString ();
 			} else {
-				float Value = currentValue - currentValueFloat;
+				float remainValue = currentValue - currentValueFloat;
 				float remainTime = currentTimeTarget - currentTime + Time.unscaledDeltaTime;
 				// Moves the remaining difference proportionally to the elapsed share of the time
 				// remaining before this frame, so it reaches the target on time. For example, 100
 				// left with 0.1 s remaining and a 0.02 s frame adds 20.
-				currentValueFloat += Value * (Time.unscaledDeltaTime / remainTime);
+				currentValueFloat += remainValue * (Time.unscaledDeltaTime / remainTime);
 				currentValueTime += Time.unscaledDeltaTime;
 				// The label is redrawn at most every 0.025 s rather than every frame.
 				if (currentValueTime > valueTime) {
@@ -47,14 +47,14 @@ public class TextValueCountTo : MonoBehaviour {
 		StartCoroutine (_newValueTo (newValue, targetTime, delayTime));
 	}
 
-	public IEnumerator _newValueTo (int newValue, float TargetTime = 0.65f, float delayTime = 0f) {
+	public IEnumerator _newValueTo (int newValue, float targetTime = 0.65f, float delayTime = 0f) {
 		yield return new WaitForSecondsRealtime (delayTime);
-		currentTimeTarget = TargetTime;
+		currentTimeTarget = targetTime;
 		currentTime = 0;
 		currentValue = newValue;
 		currentValueTime = 0;
 		// A count with no time left shows the new value at once, since Update only counts while time is left.
-		if (TargetTime <= 0)
+		if (targetTime <= 0)
 			textUI.text = newValue.ToString ();
 		// The animation starts from the displayed value, so the text must already be an integer
 		// string.

@@ -32,12 +32,12 @@ public class WeaponItemController : MonoBehaviour {
 		var name = transform.Find ("Name").GetComponentInChildren<Text> ();
 		name.text = weapon.name;
 
-		var SpriteRel = Resources.Load ("img_" + weapon.id, typeof(Sprite)) as Sprite;
+		var sprite = Resources.Load ("img_" + weapon.id, typeof(Sprite)) as Sprite;
 
 		Locked = transform.Find ("Locked");
 		Enabled = transform.Find ("Enabled");
-		Locked.Find ("Image").GetComponent<Image> ().sprite = SpriteRel;
-		Enabled.Find ("Image").GetComponent<Image> ().sprite = SpriteRel;
+		Locked.Find ("Image").GetComponent<Image> ().sprite = sprite;
+		Enabled.Find ("Image").GetComponent<Image> ().sprite = sprite;
 
 		// The trailing spaces are part of the shown text, so changing them shifts the label's
 		// layout.
