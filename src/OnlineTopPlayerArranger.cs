@@ -75,24 +75,24 @@ public class OnlineTopPlayerArranger : MonoBehaviour
         updateScrollRectCenter(currentPlayerPosY);
     }
 
-    void updateScrollRectCenter(float posYAbs)
+    void updateScrollRectCenter(float posY)
     {
-        float posY = Mathf.Abs(posYAbs);
+        float posYAbs = Mathf.Abs(posY);
         float maxHeight;
         // This is the scrollable range of the content. It is zero when the content fits the
         // viewport.
         maxHeight = Mathf.Max(scrollRect.content.rect.height - scrollRectRect.rect.height, 0);
         float ratio = 0;
-        // When maxHeight is 0, every posY falls into the first or second branch, so the division
+        // When maxHeight is 0, every posYAbs falls into the first or second branch, so the division
         // below never divides by zero.
-        if(posY <= scrollRectRect.rect.height / 2) {
+        if(posYAbs <= scrollRectRect.rect.height / 2) {
             ratio = 0;
         }
-        else if(posY >= scrollRectRect.rect.height / 2 + maxHeight){
+        else if(posYAbs >= scrollRectRect.rect.height / 2 + maxHeight){
             ratio = 1;
         }
         else {
-            ratio = (posY - scrollRectRect.rect.height / 2) / maxHeight;
+            ratio = (posYAbs - scrollRectRect.rect.height / 2) / maxHeight;
         }
         // verticalNormalizedPosition is 1 at the top, so the ratio is inverted.
         scrollRect.verticalNormalizedPosition = 1 - ratio;
