@@ -156,7 +156,7 @@ public class SpinTests : EngineTest
         Transform canvas = newCanvas();
         GameObject push = newObject("Push", canvas, true, typeof(SpinPushNotificationController));
         Assert.Null(Object.FindObjectOfType<SpinNotificationController>());
-        EngineHost.Run(1200, 1);
+        EngineHost.Run(SpinRewardPref.MAX_SPIN_TIME, 1);
         push.SetActive(false);
         push.SetActive(true);
         SpinNotificationController note = Object.FindObjectOfType<SpinNotificationController>();
@@ -166,7 +166,7 @@ public class SpinTests : EngineTest
         Assert.False(note.gameObject.activeSelf);
 
         SpinRewardPref.resetSpinTime();
-        EngineHost.Run(1200, 1);
+        EngineHost.Run(SpinRewardPref.MAX_SPIN_TIME, 1);
         push.SetActive(false);
         push.SetActive(true);
         Assert.Single(Object.FindObjectsOfType<SpinNotificationController>());
